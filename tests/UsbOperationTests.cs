@@ -36,7 +36,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SentBytesComeBackThroughReadParam()
+        public void SentBytesComeBackThroughReadParamUntilUnsubscribed()
         {
             UsbOperation usb = new UsbOperation();
             MemoryStream received = new MemoryStream();
@@ -49,6 +49,11 @@ namespace Tests
                 byte[] hello = Encoding.ASCII.GetBytes("hello");
                 Assert.True(usb.SendData2USB(hello, hello.Length));
                 for (int i = 0; i < 100 && received.Length < hello.Length; i++) Thread.Sleep(50);
+                lock (received) Assert.Equal(hello, received.ToArray());
+
+                usb.ReadParam -= handler;
+                Assert.True(usb.SendData2USB(hello, hello.Length));
+                Thread.Sleep(500);
                 lock (received) Assert.Equal(hello, received.ToArray());
             }
             finally

@@ -27,9 +27,8 @@ namespace libUsbContorl
 
         public event ReadParamEventHandler ReadParam  //定义事件对象
         {
-            // Subscribers are wrapped in a new delegate on add but removed by the original value;
-            // both resolve to the same target and method, so the remove still matches.
-            add { OnReadParamEvent += new ReadParamEventHandler(value); }
+            // Subscribers are added and removed by the same value, so the remove matches.
+            add { OnReadParamEvent += value; }
             remove { if (OnReadParamEvent != null) OnReadParamEvent -= value; }
         }
 
