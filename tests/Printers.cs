@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using Xunit;
 
 namespace Tests
 {
@@ -38,5 +39,14 @@ namespace Tests
             foreach (Process socat in socats) { socat.Kill(); socat.WaitForExit(); }
             Directory.Delete(Dir, true);
         }
+    }
+
+    /// <summary>
+    /// DEVICE_DIR and the ReadParam subscribers are shared by the whole process, so the tests
+    /// that use the printers run one at a time.
+    /// </summary>
+    [CollectionDefinition("Printers")]
+    public class PrintersCollection : ICollectionFixture<Printers>
+    {
     }
 }

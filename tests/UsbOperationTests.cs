@@ -8,7 +8,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class UsbOperationTests : IClassFixture<Printers>
+    [Collection("Printers")]
+    public class UsbOperationTests
     {
         private readonly Printers printers;
 
