@@ -2,7 +2,8 @@
  * that libUsbContorl imports. The device interfaces present are the entries of the folder named by
  * the environment variable DEVICE_DIR whose names end in the interface class GUID in braces, as
  * Windows interface paths do. Their full paths are answered as a UTF-16 multi-string: each path
- * ends in NUL and one more NUL ends the list. */
+ * ends in NUL and one more NUL ends the list (each byte of a path becomes one char, so paths are
+ * taken to be ASCII). */
 #include <dirent.h>
 #include <stdint.h>
 #include <stdio.h>
