@@ -42,7 +42,7 @@ namespace Tests
     }
 
     /// <summary>
-    /// DEVICE_DIR and the ReadParam subscribers are shared by the whole process, so the tests
+    /// DEVICE_DIR is shared by the whole process and the printers by every test, so the tests
     /// that use the printers run one at a time.
     /// </summary>
     [CollectionDefinition("Printers")]

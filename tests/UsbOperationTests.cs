@@ -42,6 +42,10 @@ namespace Tests
             MemoryStream received = new MemoryStream();
             UsbOperation.ReadParamEventHandler handler = data => { lock (received) received.Write(data, 0, data.Length); };
             usb.ReadParam += handler;
+            UsbOperation other = new UsbOperation();
+            bool otherReceived = false;
+            UsbOperation.ReadParamEventHandler otherHandler = data => otherReceived = true;
+            other.ReadParam += otherHandler;
             try
             {
                 usb.FindUSBPrinter();
@@ -50,6 +54,7 @@ namespace Tests
                 Assert.True(usb.SendData2USB(hello, hello.Length));
                 for (int i = 0; i < 100 && received.Length < hello.Length; i++) Thread.Sleep(50);
                 lock (received) Assert.Equal(hello, received.ToArray());
+                Assert.False(otherReceived);
 
                 usb.ReadParam -= handler;
                 Assert.True(usb.SendData2USB(hello, hello.Length));
@@ -59,6 +64,7 @@ namespace Tests
             finally
             {
                 usb.ReadParam -= handler;
+                other.ReadParam -= otherHandler;
                 usb.CloseUSBPort();
             }
         }
@@ -81,6 +87,26 @@ namespace Tests
             usb.CloseUSBPort();
             Assert.False(usb.USBState);
             Assert.False(usb.SendData2USB(new byte[] { 0x1b, 0x40 }, 2));
+        }
+
+        [Fact]
+        public void CloseFromAReadParamHandlerReturns()
+        {
+            UsbOperation usb = new UsbOperation();
+            ManualResetEvent closed = new ManualResetEvent(false);
+            UsbOperation.ReadParamEventHandler handler = data => { usb.CloseUSBPort(); closed.Set(); };
+            usb.ReadParam += handler;
+            try
+            {
+                Assert.True(usb.LinkUSB(printers.UsbPath));
+                Assert.True(usb.SendData2USB(new byte[] { 0x10, 0x04, 0x01 }, 3));
+                Assert.True(closed.WaitOne(5000));
+                Assert.False(usb.USBState);
+            }
+            finally
+            {
+                usb.ReadParam -= handler;
+            }
         }
 
         [Fact]

@@ -82,7 +82,7 @@ namespace POSdllDemo
             BeginInvoke(new Action(() => textBoxReceived.AppendText(BitConverter.ToString(sParam).Replace('-', ' ') + Environment.NewLine)));
         }
 
-        // The handler list is shared by every UsbOperation, so the closed window leaves it.
+        // The closed window leaves ReadParam and closes both ports.
         private void Form1_FormClosed(object sender, FormClosedEventArgs e)
         {
             usbOperation.ReadParam -= usbOperation_ReadParam;

@@ -20,10 +20,10 @@ namespace libUsbContorl
 
         public delegate void ReadParamEventHandler(byte[] sParam);//定义委托事件
         /// <summary>
-        /// Static storage means the event is shared by all instances and lasts for the whole
-        /// process.
+        /// Each instance keeps its own subscribers, so data goes only to those of the instance
+        /// that read it.
         /// </summary>
-        private static ReadParamEventHandler OnReadParamEvent;
+        private ReadParamEventHandler OnReadParamEvent;
 
         public event ReadParamEventHandler ReadParam  //定义事件对象
         {
@@ -249,10 +249,8 @@ namespace libUsbContorl
                         // still reach subscribers.
                         if (ReadDataFmUSB(ref ReadData))//读取数据，判断是否正确
                         {
-                            // The handler list is static, so every UsbOperation instance raises
-                            // data to subscribers added through any instance. With no subscriber
-                            // the field is null, the call throws, and the catch below swallows the
-                            // exception, so the data is dropped.
+                            // With no subscriber the field is null, the call throws, and the catch
+                            // below swallows the exception, so the data is dropped.
                             OnReadParamEvent(ReadData);//将读取到的数据通知订阅者
                         }
                     }
@@ -521,11 +519,12 @@ namespace libUsbContorl
         {
             // USBState is cleared before the wait because Read loops only while USBState is true;
             // setting it first is what lets the reader thread leave its loop, so the IsAlive wait
-            // below can finish.
+            // below can finish. A ReadParam subscriber closing from the reader thread itself skips
+            // the wait, as that thread leaves its loop once the subscriber returns.
             USBState = false;
-            if(ReadDataThread!=null)
+            if(ReadDataThread!=null&&ReadDataThread!=Thread.CurrentThread)
                 while (ReadDataThread.IsAlive){ Thread.Sleep(10);}//等待线程是否退出
-            // The extra pause comes after the reader has exited and before the handle is closed,
+            // The extra pause comes after the wait and before the handle is closed,
             // giving a read in progress time to return before Close.
             Thread.Sleep(50);
             USBPortCrtl.Close();
