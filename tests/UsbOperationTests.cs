@@ -44,8 +44,7 @@ namespace Tests
             usb.ReadParam += handler;
             UsbOperation other = new UsbOperation();
             bool otherReceived = false;
-            UsbOperation.ReadParamEventHandler otherHandler = data => otherReceived = true;
-            other.ReadParam += otherHandler;
+            other.ReadParam += data => otherReceived = true;
             try
             {
                 usb.FindUSBPrinter();
@@ -63,8 +62,6 @@ namespace Tests
             }
             finally
             {
-                usb.ReadParam -= handler;
-                other.ReadParam -= otherHandler;
                 usb.CloseUSBPort();
             }
         }
@@ -94,19 +91,11 @@ namespace Tests
         {
             UsbOperation usb = new UsbOperation();
             ManualResetEvent closed = new ManualResetEvent(false);
-            UsbOperation.ReadParamEventHandler handler = data => { usb.CloseUSBPort(); closed.Set(); };
-            usb.ReadParam += handler;
-            try
-            {
-                Assert.True(usb.LinkUSB(printers.UsbPath));
-                Assert.True(usb.SendData2USB(new byte[] { 0x10, 0x04, 0x01 }, 3));
-                Assert.True(closed.WaitOne(5000));
-                Assert.False(usb.USBState);
-            }
-            finally
-            {
-                usb.ReadParam -= handler;
-            }
+            usb.ReadParam += data => { usb.CloseUSBPort(); closed.Set(); };
+            Assert.True(usb.LinkUSB(printers.UsbPath));
+            Assert.True(usb.SendData2USB(new byte[] { 0x10, 0x04, 0x01 }, 3));
+            Assert.True(closed.WaitOne(5000));
+            Assert.False(usb.USBState);
         }
 
         [Fact]

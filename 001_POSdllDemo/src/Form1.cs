@@ -82,10 +82,9 @@ namespace POSdllDemo
             BeginInvoke(new Action(() => textBoxReceived.AppendText(BitConverter.ToString(sParam).Replace('-', ' ') + Environment.NewLine)));
         }
 
-        // The closed window leaves ReadParam and closes both ports.
+        // The closed window closes both ports.
         private void Form1_FormClosed(object sender, FormClosedEventArgs e)
         {
-            usbOperation.ReadParam -= usbOperation_ReadParam;
             usbOperation.CloseUSBPort();
             usbOperation.CloseLptPort();
         }
