@@ -18,10 +18,10 @@ namespace POSdllDemo
             Application.SetCompatibleTextRenderingDefault(false);            
 
     
-             WindowsIdentity id2=WindowsIdentity.GetCurrent();
-             WindowsPrincipal pp2=new WindowsPrincipal(id2);
+             WindowsIdentity identity=WindowsIdentity.GetCurrent();
+             WindowsPrincipal principal=new WindowsPrincipal(identity);
 
-             if (pp2.IsInRole(WindowsBuiltInRole.Administrator))
+             if (principal.IsInRole(WindowsBuiltInRole.Administrator))
              {
                  Application.Run(new Form1());
              }
