@@ -189,8 +189,7 @@ namespace libUsbContorl
         public bool bAutoReadThread = true;
 
         /// <summary>
-        /// SendPackageLenght is stored but never read by the shown code; sends use the length
-        /// passed by the caller.
+        /// SendPackageLenght is stored but never read; sends use the length passed by the caller.
         /// </summary>
         public int SendPackageLenght=64;//发送buf的长度
         public int RevPackageLenght=64;//接收buf的长度
@@ -254,9 +253,8 @@ namespace libUsbContorl
                             OnReadParamEvent(ReadData);//将读取到的数据通知订阅者
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        string err = ex.ToString();
                     }
                 }
             }
@@ -275,14 +273,14 @@ namespace libUsbContorl
             // clears it beforehand, so the list ends empty.
             if ((result == 0) && (num > 0))
             {
-                char[] chArray = new char[(int)num];
+                char[] chArray = new char[num];
                 result = CM_Get_Device_Interface_List(ref m_guid, null, chArray, (uint)chArray.Length, 0);
                 if (result == 0)
                 {
                     // The buffer holds NUL-separated paths followed by an extra NUL. Splitting on
-                    // the default char ('\0') leaves empty entries, which the check below drops.
+                    // '\0' leaves empty entries, which the check below drops.
                     // For "A\0B\0\0" the split gives "A", "B", "", "", and only A and B are kept.
-                    string[] strArray = new string(chArray).Split(new char[1]);
+                    string[] strArray = new string(chArray).Split('\0');
                     DevicePathList = new List<string>();
                     for (int i = 0; i < strArray.Length; i++)
                     {
@@ -301,8 +299,7 @@ namespace libUsbContorl
         {
             DevicePathList.Clear();
             mCurrentDevicePath.Clear();
-            Guid m_guid = GUID_DEVINTERFACE_USBPRINT;//先搜索USB打印口
-            EnumDevPath(m_guid);
+            EnumDevPath(GUID_DEVINTERFACE_USBPRINT);//先搜索USB打印口
             // mCurrentDevicePath now points to the same list object as DevicePathList, not a copy.
             // The next EnumDevPath replaces DevicePathList with a new list, so the two separate
             // again.
@@ -390,12 +387,10 @@ namespace libUsbContorl
         /// <returns>true或者false</returns>
         public bool LinkLPT(string strPort)
         {
-            string strLpt;
-            strLpt = strPort;
             // A null string passes this check and is handed to Open.
-            if (strLpt != "")
+            if (strPort != "")
             {
-                if (LptPortCrtl.Open(strLpt))
+                if (LptPortCrtl.Open(strPort))
                 {
                     LptState = true;
                     return true;
