@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RunsEachJobFromTheWindow()
+        public void RunsEachOperationFromTheWindow()
         {
             using (Form1 form = new Form1())
             {
